@@ -54,9 +54,7 @@ public class LoadingScene : MonoBehaviour
 
                 progress = AsyncLoadingOp.progress;
 
-                // Progress runs from 0 to 0.9, so the text shows a fraction such as "0.9%", not a
-                // percentage.
-                findText.GetComponent<Text>().text = "Loading..." + AsyncLoadingOp.progress.ToString() + "%";
+                findText.GetComponent<Text>().text = "Loading..." + (AsyncLoadingOp.progress * 100).ToString("0") + "%";
             }
             yield return null;
         }
@@ -101,8 +99,8 @@ public class LoadingScene : MonoBehaviour
 
     public void LoadLoadingSCene(string getScenetoLoad)
     {
-        // This object must survive the scene change for the Invoke calls to fire, which needs
-        // DontDestroyOnLoad.
+        // This object survives the scene change so that the Invoke calls below fire.
+        DontDestroyOnLoad(gameObject);
         SceneManager.LoadScene("LoadingScreenScene");
         SceneToLoad = getScenetoLoad;
 
