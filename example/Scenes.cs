@@ -20,6 +20,7 @@ public static class Scenes
         Host.Scenes["startScreen"] = StartScreen;
         Host.Scenes["LoadingScreenScene"] = LoadingScreen;
         Host.Scenes["CreditsScene"] = Credits;
+        foreach (var level in new[] { "TestingTutorialPlatform", "MainLevel", "MainLevel2" }) Host.Scenes[level] = Level;
     }
 
     static GameObject Make(string name, float x = 0, float y = 0, string tag = "Untagged")
@@ -111,5 +112,135 @@ public static class Scenes
         var game = Controller();
         Label("Credits", "A 2D platformer bubble shooter");
         events.firstSelectedGameObject = Button("Button - Back", "Untagged", () => game.load(10));
+    }
+
+    static BoxCollider2D Box(GameObject g, float width, float height, bool trigger = false)
+    {
+        var box = g.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(width, height);
+        box.isTrigger = trigger;
+        return box;
+    }
+
+    static Rigidbody2D Body(GameObject g, float gravityScale = 1, RigidbodyConstraints2D constraints = RigidbodyConstraints2D.None)
+    {
+        var body = g.AddComponent<Rigidbody2D>();
+        body.gravityScale = gravityScale;
+        body.constraints = constraints;
+        return body;
+    }
+
+    static GameObject Solid(string name, float x, float y, float width, float height, string tag = "Ground")
+    {
+        var g = Make(name, x, y, tag);
+        Box(g, width, height);
+        return g;
+    }
+
+    static BubbleBehavior_Script Bubble(GameObject g, string code, bool shot)
+    {
+        g.AddComponent<SpriteRenderer>().sprite = new Sprite(code.ToLowerInvariant().Replace('_', ' '));
+        Body(g, 0, shot ? RigidbodyConstraints2D.None : RigidbodyConstraints2D.FreezePositionX | RigidbodyConstraints2D.FreezePositionY);
+        Box(g, 1, 1);
+        Box(g, 1.2f, 1.2f, true);
+        g.AddComponent<AudioSource>();
+        var bubble = g.AddComponent<BubbleBehavior_Script>();
+        bubble.BubbleCode = code;
+        bubble.IsPlayerShot = shot;
+        bubble.BubbleSpeed = 10;
+        bubble.max_Speed = 8;
+        bubble.destruction = shot;
+        bubble.destructiondelay = 5;
+        bubble.m_PopClip = new AudioClip("pop");
+        bubble.m_BouncyClip = new AudioClip("bounce");
+        return bubble;
+    }
+
+    static GameObject ShotPrefab(string name, string code)
+    {
+        var g = Host.Prefab(name);
+        g.tag = "Bubbles";
+        g.layer = LayerMask.NameToLayer("Bubbles");
+        Bubble(g, code, true);
+        return g;
+    }
+
+    static GameObject MapBubble(string name, string code, float x, float y)
+    {
+        var g = Make(name, x, y, "TrueBubbles");
+        g.layer = LayerMask.NameToLayer("TrueBubble");
+        Bubble(g, code, false);
+        return g;
+    }
+
+    /// <summary>The one plain layout of the three levels: ground from x -10 to 20 with its top at 0,
+    /// a wall at each end, the player at the left, resting bubbles above and to the right.</summary>
+    static void Level()
+    {
+        var events = Events();
+        var game = Controller();
+        Solid("Ground", 5, -1, 30, 2);
+        Solid("Wall Left", -10.5f, 5, 1, 14, "Wall");
+        Solid("Wall Right", 20.5f, 5, 1, 14, "Wall");
+
+        var player = Make("Player", 0, 0.5f, "Player");
+        player.layer = 8;
+        player.AddComponent<SpriteRenderer>().sprite = new Sprite("player");
+        Body(player);
+        Box(player, 1, 1);
+        player.AddComponent<AudioSource>();
+        player.AddComponent<Animator>();
+        var script = player.AddComponent<Player_Script>();
+        script.speed = 50;
+        script.decceleration = 1;
+        script.max_Velocity = 5;
+        script.max_JumpForce = 10;
+        script.jumpPower = 400;
+        script.bubble1_Prefab = ShotPrefab("Blue Bubble", "Blue_Bubble");
+        script.bubble2_Prefab = ShotPrefab("Red Bubble", "Red_Bubble");
+        script.bubble3_Prefab = ShotPrefab("Green Bubble", "Green Bubble");
+        script.m_JumpClip = new AudioClip("jump");
+        script.m_DoubleJumpClip = new AudioClip("double jump");
+        script.m_MovementClip = new AudioClip("steps");
+        player.AddComponent<AnimationController_Universial>();
+        player.AddComponent<LineRenderer>();
+        player.AddComponent<LineRender_Script>();
+
+        var camera = Make("Main Camera", 0, 0, "MainCamera");
+        camera.AddComponent<Camera>();
+        var follow = camera.AddComponent<CameraLogic_Script>();
+        follow.Following_Object = player;
+        follow.cameraMovementXLimit = 4;
+        follow.cameraMovementYLimit = 3;
+        follow.cameraSafeOffset = 1;
+        follow.cameraTrasitionSpeed = 0.3f;
+        follow.cameraSpeed = 5;
+
+        MapBubble("(Map)Blue Bubble (1)", "Blue_Bubble", 3, 4);
+        MapBubble("(Map)Blue Bubble (2)", "Blue_Bubble", 4, 4);
+        MapBubble("(Map)Blue Bubble (3)", "Blue_Bubble", 5, 4);
+        MapBubble("(Map)Green Bubble (1)", "Green Bubble", 4, 5);
+        MapBubble("(Map)Red Bubble (1)", "Red_Bubble", 10, 6);
+        MapBubble("(Map)Red Bubble (2)", "Red_Bubble", 11, 6);
+
+        var hud = Ui("Canvas - HUD").AddComponent<HUDInteraction_Script>();
+        hud.playerSlot = player;
+        hud.slot1 = Ui("Bubble Slot 1");
+        hud.slot2 = Ui("Bubble Slot 2");
+        hud.slot3 = Ui("Bubble Slot 3");
+        hud.slot4 = Ui("Bubble Slot 4");
+        hud.slot5 = Ui("Bubble Slot 5");
+        hud.savedBubbleSlot = Ui("Saved Bubble Slot");
+        foreach (var slot in new[] { hud.slot1, hud.slot2, hud.slot3, hud.slot4, hud.slot5, hud.savedBubbleSlot }) slot.AddComponent<Image>();
+        hud.getBubbleCountText = Label("Bubble Count Text", "").gameObject;
+        hud.getScoreText = Label("Score Text", "").gameObject;
+
+        Ui("Canvas - PauseMenu", 1000);
+        Button("Button - Resume", "PauseMenuMainButtons", () => game.PauseFunction());
+        Button("Button - Help", "PauseMenuMainButtons", () => hud.SwitchMenu_HUD(1));
+        Button("Button - Main Menu", "PauseMenuMainButtons", () => game.load(10));
+        Ui("Canvas - HelpMenu", 1000);
+        Label("Help Text", "a d walk, w jump, mouse0 shoot, q e save, arrows look, escape pause");
+        Button("Button - Help Back", "HelpMenuButtonsa", () => hud.SwitchMenu_HUD(0));
     }
 }

@@ -1,5 +1,6 @@
 // Drives the example's scenes through the engine stand-in, as typed commands would.
 using System.Collections.Generic;
+
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +28,25 @@ static class Play
         Start();
         Run("1 a", "1");
     }
+
+    /// <summary>Starts a run in a level scene and lets the player land.</summary>
+    public static void Level(string scene = "MainLevel")
+    {
+        Start();
+        Host.Load(scene);
+        Run("10");
+    }
+
+    /// <summary>Puts the pointer over a world point, through the main camera.</summary>
+    public static void Aim(float x, float y)
+    {
+        var camera = Camera.main.transform.position;
+        float unit = Camera.ScreenHeight / (2 * Camera.main.orthographicSize);
+        Game.Run(System.FormattableString.Invariant($"mouse {Camera.ScreenWidth / 2 + (x - camera.x) * unit} {Camera.ScreenHeight / 2 + (y - camera.y) * unit}"));
+    }
+
+    public static Player_Script Player => Get<Player_Script>("Player");
+    public static Rigidbody2D Body => Get<Rigidbody2D>("Player");
 
     public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
