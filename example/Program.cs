@@ -54,6 +54,7 @@ public static class Game
             if (selected == g) parts.Add("selected");
             if (g.GetComponent<LineRenderer>() is LineRenderer line) parts.Add($"line {line.GetPosition(0)} to {line.GetPosition(1)}");
             if (g.GetComponent<Animator>() is Animator animator) parts.Add("animation " + animator.GetInteger("Movement"));
+            if (g.GetComponent<Rigidbody2D>() is Rigidbody2D body && body.isKinematic) parts.Add("kinematic");
             if (g.GetComponent<Camera>() != null) parts.Add("camera");
             if (parts.Count == 0 && g.transform is RectTransform) parts.Add("canvas");
             if (parts.Count > 0) Host.Output($"  {g.name} {g.transform.position} {string.Join(", ", parts)}");

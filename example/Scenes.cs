@@ -20,6 +20,8 @@ public static class Scenes
         Host.Scenes["startScreen"] = StartScreen;
         Host.Scenes["LoadingScreenScene"] = LoadingScreen;
         Host.Scenes["CreditsScene"] = Credits;
+        Host.Scenes["Win_Screen"] = WinScreen;
+        Host.Scenes["GameOver_Screen"] = GameOverScreen;
         foreach (var level in new[] { "TestingTutorialPlatform", "MainLevel", "MainLevel2" }) Host.Scenes[level] = Level;
     }
 
@@ -180,7 +182,6 @@ public static class Scenes
         var events = Events();
         var game = Controller();
         Solid("Ground", 5, -1, 30, 2);
-        Solid("Wall Left", -10.5f, 5, 1, 14, "Wall");
         Solid("Wall Right", 20.5f, 5, 1, 14, "Wall");
 
         var player = Make("Player", 0, 0.5f, "Player");
@@ -220,8 +221,11 @@ public static class Scenes
         MapBubble("(Map)Blue Bubble (2)", "Blue_Bubble", 4, 4);
         MapBubble("(Map)Blue Bubble (3)", "Blue_Bubble", 5, 4);
         MapBubble("(Map)Green Bubble (1)", "Green Bubble", 4, 5);
-        MapBubble("(Map)Red Bubble (1)", "Red_Bubble", 10, 6);
-        MapBubble("(Map)Red Bubble (2)", "Red_Bubble", 11, 6);
+        var red1 = MapBubble("(Map)Red Bubble (1)", "Red_Bubble", 15, 6);
+        var red2 = MapBubble("(Map)Red Bubble (2)", "Red_Bubble", 16, 6);
+        MapBubble("(Map)Blue Bubble (124)", "Blue_Bubble", 15, 7).GetComponent<Rigidbody2D>().gravityScale = 1;
+        MapBubble("(Map)Green Bubble (2)", "Green Bubble", 16, 7);
+        LevelObjects(game, player, script, red1, red2);
 
         var hud = Ui("Canvas - HUD").AddComponent<HUDInteraction_Script>();
         hud.playerSlot = player;
@@ -242,5 +246,110 @@ public static class Scenes
         Ui("Canvas - HelpMenu", 1000);
         Label("Help Text", "a d walk, w jump, mouse0 shoot, q e save, arrows look, escape pause");
         Button("Button - Help Back", "HelpMenuButtonsa", () => hud.SwitchMenu_HUD(0));
+    }
+
+    /// <summary>One of each level object, left of the player (hint, jelly, timed ledge, fan, crate, the
+    /// pit past the ground's edge) and right of it (platform, the scale under the red bubbles, the door
+    /// that popping the red bubbles opens, the goal).</summary>
+    static void LevelObjects(GameController game, GameObject player, Player_Script script, GameObject red1, GameObject red2)
+    {
+        var hint = Make("Tutorial Trigger", -1.5f, 1);
+        hint.AddComponent<SpriteRenderer>().sprite = new Sprite("tutorial marker");
+        Box(hint, 1, 2, true);
+        var tutorial = hint.AddComponent<Tutorial_Script>();
+        tutorial.tutorialSlot = Host.Prefab("Tutorial Hint");
+        tutorial.tutorialSlot.AddComponent<SpriteRenderer>();
+        tutorial.tutorialSprite = new Sprite("hint: a and d walk");
+        tutorial.spawnPoint = new Vector3(-1.5f, 3, 0);
+        tutorial.duration = 1;
+
+        var jellyObject = Picture("Jelly", "jelly", -3, 0.5f);
+        jellyObject.layer = LayerMask.NameToLayer("PickupBubble");
+        Box(jellyObject, 1, 1, true);
+        var jelly = jellyObject.AddComponent<JellyUpBehavior_Script>();
+        jelly.addScore = 10;
+        jelly.enableRotation = true;
+        jelly.rotationSpeed = 2;
+        jelly.m_collectClip = new AudioClip("collect");
+
+        var ledgeObject = Make("Timed Ledge", -4, 3);
+        ledgeObject.AddComponent<SpriteRenderer>();
+        Box(ledgeObject, 3, 0.5f);
+        var ledge = ledgeObject.AddComponent<TimedLedge_Behavior>();
+        ledge.triggerObject = script.bubble1_Prefab;
+        ledge.startTime = 3;
+        ledge.time = 3;
+        ledge.extendedTime = 4;
+        ledge.whiteLight = new Sprite("white light");
+        ledge.redLight = new Sprite("red light");
+        ledge.BlueLight = new Sprite("blue light");
+        ledge.GreenLight = new Sprite("green light");
+
+        var fanObject = Picture("Fan", "fan", -7, 2);
+        Box(fanObject, 2, 4, true);
+        fanObject.AddComponent<AudioSource>();
+        var fan = fanObject.AddComponent<FanBehavior>();
+        fan.player_GameObject = player;
+        fan.player_Detection = true;
+        fan.Y_Force = 0.5f;
+        fan.m_Blow = new AudioClip("blow");
+
+        var crate = Picture("Crate", "crate", -9, 8);
+        Body(crate);
+        Box(crate, 1, 1);
+        crate.AddComponent<AudioSource>();
+        crate.AddComponent<DropSound>().m_Thud = new AudioClip("thud");
+
+        var pit = Make("Death Pit", -13, -5);
+        Box(pit, 6, 2, true);
+        pit.AddComponent<AudioSource>();
+        var death = pit.AddComponent<DeathPit_Behaviour>();
+        death.m_DeathClip = new AudioClip("death");
+        death.velocityCheck = player.GetComponent<Rigidbody2D>();
+        death.VelocityYmax = -2;
+
+        var platformObject = Picture("Moving Platform", "platform", 9, 2.5f);
+        Body(platformObject).isKinematic = true;
+        Box(platformObject, 3, 0.5f);
+        var platform = platformObject.AddComponent<PlatformBehavior>();
+        platform.Horizontal_Movement = true;
+        platform.speedX = 2;
+        platform.West_Limit = 7;
+        platform.east_Limit = 12;
+
+        var scale = Make("Weighed Ball", 15.5f, 0.5f);
+        Box(scale, 2, 1, true);
+        var pan = Picture("Scale Opposite Pan", "pan", 17.5f, 4);
+        Body(pan).isKinematic = true;
+        Box(pan, 1, 0.5f);
+        scale.AddComponent<WeighedBall>().opposite = pan.GetComponent<Rigidbody2D>();
+
+        var door = Picture("Door", "door", 18.5f, 1.5f);
+        Box(door, 0.5f, 3);
+        var activation = Make("Door Switch").AddComponent<Activation_Script>();
+        activation.activationArray = new[] { red1, red2 };
+        activation.objecToActive = door;
+
+        var goal = Picture("Goal", "goal", 19.5f, 1);
+        Box(goal, 1, 2, true);
+        goal.AddComponent<WinLogic_Script>().getPlayer = player;
+    }
+
+    static void WinScreen()
+    {
+        var events = Events();
+        var game = Controller();
+        Label("GetScoreText", "");
+        events.firstSelectedGameObject = Button("Button - Next", "Untagged", () => game.WinScreenSelection());
+        Button("Button - Main Menu", "Untagged", () => game.load(10));
+    }
+
+    static void GameOverScreen()
+    {
+        var events = Events();
+        var game = Controller();
+        Label("Game Over Text", "Game over");
+        events.firstSelectedGameObject = Button("Button - Retry", "Untagged", () => game.RetrySelection());
+        Button("Button - Main Menu", "Untagged", () => game.load(10));
     }
 }

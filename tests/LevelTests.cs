@@ -76,15 +76,15 @@ public class LevelTests
     public void NoJumpFromAShotBubbleAlone()
     {
         Play.Level();
-        var bubble = (GameObject)Object.Instantiate(Play.Player.bubble1_Prefab, new Vector3(-5, 2, 0), Quaternion.identity);
+        var bubble = (GameObject)Object.Instantiate(Play.Player.bubble1_Prefab, new Vector3(1, 1.5f, 0), Quaternion.identity);
         bubble.layer = LayerMask.NameToLayer("TrueBubble");
         bubble.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
         bubble.GetComponent<BubbleBehavior_Script>().destruction = false;
-        Play.Body.transform.position = new Vector3(-5, 3.5f, 0);
+        Play.Body.transform.position = new Vector3(1, 3.5f, 0);
         Play.Run("30");
-        Assert.Equal(3, Play.Body.transform.position.y, 2);
+        Assert.Equal(2.5f, Play.Body.transform.position.y, 2);
         Play.Run("1 w", "5");
-        Assert.Equal(3, Play.Body.transform.position.y, 2);
+        Assert.Equal(2.5f, Play.Body.transform.position.y, 2);
     }
 
     [Fact]
@@ -162,7 +162,7 @@ public class LevelTests
         Play.Run("1");
         var line = Play.Get<LineRenderer>("Player");
         Assert.Equal(Play.Body.transform.position.x, line.GetPosition(0).x, 3);
-        Assert.Equal(20, line.GetPosition(1).x, 2);
+        Assert.Equal(Play.Get<Collider2D>("Weighed Ball").bounds.min.x, line.GetPosition(1).x, 2);
         Assert.Equal(from.y, line.GetPosition(1).y, 2);
         Play.Aim(from.x + 4, 3.8f);
         Play.Run("1");
