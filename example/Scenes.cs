@@ -300,8 +300,8 @@ public static class Scenes
         crate.AddComponent<AudioSource>();
         crate.AddComponent<DropSound>().m_Thud = new AudioClip("thud");
 
-        var pit = Make("Death Pit", -13, -5);
-        Box(pit, 6, 2, true);
+        var pit = Make("Death Pit", -20, -5);
+        Box(pit, 20, 2, true);
         pit.AddComponent<AudioSource>();
         var death = pit.AddComponent<DeathPit_Behaviour>();
         death.m_DeathClip = new AudioClip("death");
@@ -335,21 +335,15 @@ public static class Scenes
         goal.AddComponent<WinLogic_Script>().getPlayer = player;
     }
 
-    static void WinScreen()
-    {
-        var events = Events();
-        var game = Controller();
-        Label("GetScoreText", "");
-        events.firstSelectedGameObject = Button("Button - Next", "Untagged", () => game.WinScreenSelection());
-        Button("Button - Main Menu", "Untagged", () => game.load(10));
-    }
+    static void WinScreen() => EndScreen("GetScoreText", "", "Button - Next", game => game.WinScreenSelection());
+    static void GameOverScreen() => EndScreen("Game Over Text", "Game over", "Button - Retry", game => game.RetrySelection());
 
-    static void GameOverScreen()
+    static void EndScreen(string label, string text, string choice, Action<GameController> choose)
     {
         var events = Events();
         var game = Controller();
-        Label("Game Over Text", "Game over");
-        events.firstSelectedGameObject = Button("Button - Retry", "Untagged", () => game.RetrySelection());
+        Label(label, text);
+        events.firstSelectedGameObject = Button(choice, "Untagged", () => choose(game));
         Button("Button - Main Menu", "Untagged", () => game.load(10));
     }
 }

@@ -112,7 +112,7 @@ public class ObjectTests
     public void DeathPitEndsTheRunAndRetryResetsIt()
     {
         Play.Level();
-        Put("Player", -13, -5);
+        Put("Player", -20, -5);
         Play.Run("5");
         Assert.Equal("MainLevel", Host.SceneName);
         Play.Level();

@@ -51,7 +51,6 @@ namespace UnityEngine
         internal Component Attach(Component c)
         {
             c.gameObject = this;
-            c.name = name;
             if (c is Transform t)
             {
                 if (transform != null) components.Remove(transform);

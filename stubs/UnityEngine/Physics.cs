@@ -12,7 +12,7 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1, gravityScale = 1;
+        public float gravityScale = 1;
         public bool isKinematic;
         public RigidbodyConstraints2D constraints;
         internal Vector2 force;
@@ -20,10 +20,10 @@ namespace UnityEngine
         internal bool Frees(int axis) => !isKinematic && (constraints & (axis == 0 ? RigidbodyConstraints2D.FreezePositionX : RigidbodyConstraints2D.FreezePositionY)) == 0;
     }
 
-    public class Collider2D : Component
+    public abstract class Collider2D : Component
     {
         public bool isTrigger;
-        public virtual Bounds bounds => new Bounds { min = transform.position, max = transform.position };
+        public abstract Bounds bounds { get; }
     }
 
     public class BoxCollider2D : Collider2D
@@ -58,7 +58,6 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        public int value;
         /// <summary>The project's layer names, which the host fills.</summary>
         public static readonly Dictionary<string, int> Names = new Dictionary<string, int>();
         public static int NameToLayer(string layerName) => Names.TryGetValue(layerName, out var l) ? l : -1;
@@ -109,7 +108,8 @@ namespace UnityEngine
         {
             foreach (var rb in Host.Live().Select(g => g.GetComponent<Rigidbody2D>()).Where(r => r != null))
             {
-                if (!rb.isKinematic) rb.velocity += (rb.force * (1 / rb.mass) + new Vector2(0, gravity * rb.gravityScale)) * dt;
+                // Every body here has a mass of 1, so a force adds itself times the step time.
+                if (!rb.isKinematic) rb.velocity += (rb.force + new Vector2(0, gravity * rb.gravityScale)) * dt;
                 rb.force = Vector2.zero;
                 if (!rb.Frees(0) && !rb.isKinematic) rb.velocity.x = 0;
                 if (!rb.Frees(1) && !rb.isKinematic) rb.velocity.y = 0;
