@@ -223,4 +223,19 @@ public class LevelTests
         Play.Run("30");
         Assert.Null(GameObject.Find("(Map)Green Bubble (1)"));
     }
+
+    [Fact]
+    public void AShotOfAnotherCodeSticksWithoutPopping()
+    {
+        Play.Level();
+        var player = Play.Player;
+        player.bubbleSlotArray[0] = player.bubble3_Prefab;
+        Play.Aim(3, 4);
+        Play.Run("1 mouse0", "60");
+        var shot = Assert.Single(Shots);
+        Assert.Equal("TrueBubbles", shot.tag);
+        Assert.Equal(Vector2.zero, shot.GetComponent<Rigidbody2D>().velocity);
+        Assert.NotNull(GameObject.Find("(Map)Blue Bubble (1)"));
+        Assert.DoesNotContain("sound: pop", Play.Printed);
+    }
 }

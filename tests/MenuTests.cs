@@ -108,4 +108,12 @@ public class MenuTests
         Assert.Same(data, Play.Data);
         Assert.Single(Object.FindObjectsOfType(typeof(GameObject)), g => g.name == "Data_Variables");
     }
+
+    [Fact]
+    public void EscapeDoesNotPauseOutsideALevel()
+    {
+        Play.ToMenu();
+        Play.Run("1 escape");
+        Assert.Equal(1, Time.timeScale);
+    }
 }
