@@ -253,7 +253,10 @@ public static class Scenes
     /// that popping the red bubbles opens, the goal).</summary>
     static void LevelObjects(GameController game, GameObject player, Player_Script script, GameObject red1, GameObject red2)
     {
+        // Triggers the player walks through sit on the layer that the ground and aim rays skip.
+        int passable = LayerMask.NameToLayer("PickupBubble");
         var hint = Make("Tutorial Trigger", -1.5f, 1);
+        hint.layer = passable;
         hint.AddComponent<SpriteRenderer>().sprite = new Sprite("tutorial marker");
         Box(hint, 1, 2, true);
         var tutorial = hint.AddComponent<Tutorial_Script>();
@@ -264,7 +267,7 @@ public static class Scenes
         tutorial.duration = 1;
 
         var jellyObject = Picture("Jelly", "jelly", -3, 0.5f);
-        jellyObject.layer = LayerMask.NameToLayer("PickupBubble");
+        jellyObject.layer = passable;
         Box(jellyObject, 1, 1, true);
         var jelly = jellyObject.AddComponent<JellyUpBehavior_Script>();
         jelly.addScore = 10;
@@ -318,6 +321,7 @@ public static class Scenes
         platform.east_Limit = 12;
 
         var scale = Make("Weighed Ball", 15.5f, 0.5f);
+        scale.layer = passable;
         Box(scale, 2, 1, true);
         var pan = Picture("Scale Opposite Pan", "pan", 17.5f, 4);
         Body(pan).isKinematic = true;
@@ -331,6 +335,7 @@ public static class Scenes
         activation.objecToActive = door;
 
         var goal = Picture("Goal", "goal", 19.5f, 1);
+        goal.layer = passable;
         Box(goal, 1, 2, true);
         goal.AddComponent<WinLogic_Script>().getPlayer = player;
     }

@@ -162,7 +162,7 @@ public class LevelTests
         Play.Run("1");
         var line = Play.Get<LineRenderer>("Player");
         Assert.Equal(Play.Body.transform.position.x, line.GetPosition(0).x, 3);
-        Assert.Equal(Play.Get<Collider2D>("Weighed Ball").bounds.min.x, line.GetPosition(1).x, 2);
+        Assert.Equal(Play.Get<Collider2D>("Door").bounds.min.x, line.GetPosition(1).x, 2);
         Assert.Equal(from.y, line.GetPosition(1).y, 2);
         Play.Aim(from.x + 4, 3.8f);
         Play.Run("1");
