@@ -62,9 +62,11 @@ namespace UnityEngine
         }
 
         /// <summary>Clicks a button by name, as the event system would; a button that is not interactable ignores it.</summary>
-        public static bool Click(string name)
+        public static bool Click(string name) => Click(Live().FirstOrDefault(g => g.name == name));
+
+        internal static bool Click(GameObject target)
         {
-            var button = Live().FirstOrDefault(g => g.name == name)?.GetComponent<UI.Button>();
+            var button = target?.GetComponent<UI.Button>();
             if (button == null || !button.interactable) return false;
             EventSystems.EventSystem.current?.SetSelectedGameObject(button.gameObject);
             button.onClick?.Invoke();

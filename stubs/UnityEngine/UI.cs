@@ -53,7 +53,7 @@ namespace UnityEngine.EventSystems
         // Return submits the selected button; a mouse press that hits no button clears the selection.
         void Update()
         {
-            if (Input.GetKeyDown("return") && currentSelectedGameObject) Host.Click(currentSelectedGameObject.name);
+            if (Input.GetKeyDown("return") && currentSelectedGameObject) Host.Click(currentSelectedGameObject);
             if (Input.GetKeyDown(KeyCode.Mouse0)) SetSelectedGameObject(null);
         }
     }
