@@ -210,10 +210,8 @@ public class LevelTests
     public void LinkedBubblesOfOneCodePopAndLeftOversFall()
     {
         Play.Level();
-        var player = Play.Player;
-        player.bubbleSlotArray[0] = player.bubble1_Prefab;
-        Play.Aim(3, 4);
-        Play.Run("1 mouse0", "40");
+        Play.Shoot(Play.Player.bubble1_Prefab, 3, 4);
+        Play.Run("40");
         Assert.Null(GameObject.Find("(Map)Blue Bubble (1)"));
         Assert.Null(GameObject.Find("(Map)Blue Bubble (2)"));
         Assert.Null(GameObject.Find("(Map)Blue Bubble (3)"));
@@ -228,10 +226,8 @@ public class LevelTests
     public void AShotOfAnotherCodeSticksWithoutPopping()
     {
         Play.Level();
-        var player = Play.Player;
-        player.bubbleSlotArray[0] = player.bubble3_Prefab;
-        Play.Aim(3, 4);
-        Play.Run("1 mouse0", "60");
+        Play.Shoot(Play.Player.bubble3_Prefab, 3, 4);
+        Play.Run("60");
         var shot = Assert.Single(Shots);
         Assert.Equal("TrueBubbles", shot.tag);
         Assert.Equal(Vector2.zero, shot.GetComponent<Rigidbody2D>().velocity);

@@ -11,12 +11,6 @@ public class ObjectTests
         Find(name).transform.position = new Vector3(x, y, 0);
         Find(name).GetComponent<Rigidbody2D>().velocity = Vector2.zero;
     }
-    static void Shoot(GameObject prefab, float x, float y)
-    {
-        Play.Player.bubbleSlotArray[0] = prefab;
-        Play.Aim(x, y);
-        Play.Run("1 mouse0");
-    }
     static int Count(string line) => Play.Printed.Count(l => l == line);
 
     [Fact]
@@ -96,7 +90,7 @@ public class ObjectTests
         Assert.False(ledge.activeSelf);
         Play.Run("150");
         Assert.True(ledge.activeSelf);
-        Shoot(Play.Player.bubble1_Prefab, -3.5f, 2.5f);
+        Play.Shoot(Play.Player.bubble1_Prefab, -3.5f, 2.5f);
         Play.Run("40");
         Assert.Equal("white light", light.sprite.name);
         Assert.DoesNotContain(Object.FindObjectsOfType(typeof(GameObject)), g => g.name == "Blue Bubble(Clone)");
@@ -201,7 +195,7 @@ public class ObjectTests
         Assert.False(pan.isKinematic);
         Put("Player", 13, 0.5f);
         Play.Run("30");
-        Shoot(Play.Player.bubble2_Prefab, 15, 5.6f);
+        Play.Shoot(Play.Player.bubble2_Prefab, 15, 5.6f);
         Play.Run("150");
         Assert.Null(Find("(Map)Red Bubble (1)"));
         Assert.True(pan.isKinematic);

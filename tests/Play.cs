@@ -45,6 +45,14 @@ static class Play
         Game.Run(System.FormattableString.Invariant($"mouse {Camera.ScreenWidth / 2 + (x - camera.x) * unit} {Camera.ScreenHeight / 2 + (y - camera.y) * unit}"));
     }
 
+    /// <summary>Fires the given bubble toward a world point.</summary>
+    public static void Shoot(GameObject prefab, float x, float y)
+    {
+        Player.bubbleSlotArray[0] = prefab;
+        Aim(x, y);
+        Run("1 mouse0");
+    }
+
     public static Player_Script Player => Get<Player_Script>("Player");
     public static Rigidbody2D Body => Get<Rigidbody2D>("Player");
 
