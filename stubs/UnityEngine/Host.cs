@@ -32,7 +32,7 @@ namespace UnityEngine
         internal static void Print(string line) => Output(line);
 
         /// <summary>Forgets every object and timer and starts time again, for a new run.</summary>
-        public static void Reset(int seed = 1)
+        public static void Reset()
         {
             objects.Clear(); invokes.Clear(); routines.Clear(); operations.Clear(); toDestroy.Clear();
             Physics2D.contacts.Clear();
@@ -40,7 +40,7 @@ namespace UnityEngine
             pendingScene = null; SceneName = ""; Quit = false; frame = 0;
             Time.Reset();
             Input.Set(new string[0]); Input.Set(new string[0]);
-            Random.rng = new System.Random(seed);
+            Random.rng = new System.Random(1);
         }
 
         /// <summary>Live objects of the loaded scenes: active, not destroyed, never prefabs.</summary>
