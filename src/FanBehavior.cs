@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Pushes the player (player_Detection on) or every other Rigidbody2D (off) inside its trigger by
-/// adding X_Force and Y_Force to its velocity on every physics step it stays there, unless paused.
+/// Pushes any Rigidbody2D inside its trigger by adding X_Force and Y_Force to its velocity on every
+/// physics step it stays there, unless paused.
 /// </summary>
 public class FanBehavior : MonoBehaviour
 {
@@ -79,12 +79,13 @@ public class FanBehavior : MonoBehaviour
             // If player_detection is on
             if(player_Detection)
             {
-                // Only the player is pushed, and the blow clip plays on every physics step the
+                // Apply the pushing force
+                getObject.GetComponent<Rigidbody2D>().velocity += pushUpwards;
+
+                // The blow clip plays only for the player, but it plays on every physics step the
                 // player stays in the trigger.
                 if(getObject.gameObject == player_GameObject.gameObject)
                 {
-                   // Apply the pushing force
-                   getObject.GetComponent<Rigidbody2D>().velocity += pushUpwards;
                    // The clip is played at the world origin, not at the fan.
                    AudioSource.PlayClipAtPoint(m_Blow, new Vector3(0, 0), 1.0f);
                 }

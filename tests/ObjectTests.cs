@@ -32,31 +32,27 @@ public class ObjectTests
     }
 
     [Fact]
-    public void FanPushesOnlyThePlayerOrAllButThePlayerAndNotWhilePaused()
+    public void FanPushesEveryBodyOrAllButThePlayerAndNotWhilePaused()
     {
         Play.Level();
         var fan = Play.Get<FanBehavior>("Fan");
         var crate = Play.Get<Rigidbody2D>("Crate");
-        Put("Player", -7, 0.5f);
+        Put("Player", -6.5f, 0.5f);
+        Put("Crate", -7.6f, 0.5f);
         Play.Run("10");
         Assert.True(Play.Body.velocity.y > 0);
+        Assert.True(crate.velocity.y > 0);
         Assert.Contains("sound: blow", Play.Printed);
-        Put("Player", 0, 0.5f);
-        Put("Crate", -7, 0.5f);
-        Play.Run("10");
-        Assert.Equal(0.5f, crate.transform.position.y, 2);
         fan.player_Detection = false;
+        Put("Player", -6.5f, 0.5f);
+        Put("Crate", -7.6f, 0.5f);
         Play.Run("10");
         Assert.True(crate.velocity.y > 0);
-        Play.Run("1 escape");
-        var paused = crate.velocity;
-        Play.Run("10");
-        Assert.Equal(paused, crate.velocity);
-        Play.Run("1 escape");
-        Put("Crate", -9, 0.5f);
-        Put("Player", -7, 0.5f);
-        Play.Run("10");
         Assert.Equal(0.5f, Play.Body.transform.position.y, 2);
+        Play.Run("1 escape");
+        var paused = crate.transform.position;
+        Play.Run("10");
+        Assert.Equal(paused, crate.transform.position);
     }
 
     [Fact]
