@@ -411,8 +411,8 @@ public class BubbleBehavior_Script : MonoBehaviour
         Vector2 directionMank;
         // Each axis keeps its current speed magnitude and takes only its sign from the reflected
         // direction.
-        directionMank.x = getDirectionVect.x * Mathf.Abs(getVelocity.x) ;
-        directionMank.y = getDirectionVect.y * Mathf.Abs(getVelocity.y) ;
+        directionMank.x = Mathf.Sign(getDirectionVect.x) * Mathf.Abs(getVelocity.x) ;
+        directionMank.y = Mathf.Sign(getDirectionVect.y) * Mathf.Abs(getVelocity.y) ;
         rigidbody2D.velocity = directionMank;
         if (this.gameObject.GetComponent<AudioSource>())
         {

@@ -197,10 +197,12 @@ public class LevelTests
         Play.Run("1 mouse0", "1");
         var shot = Assert.Single(Shots).GetComponent<Rigidbody2D>();
         Assert.True(shot.velocity.x <= shot.GetComponent<BubbleBehavior_Script>().max_Speed);
-        Play.Run("150");
-        Assert.True(shot.velocity.x < 0);
+        shot.transform.position = new Vector3(19, 8, 0);
+        shot.velocity = new Vector2(8, 3);
+        Play.Run("5");
+        Assert.Equal(new Vector2(-8, 3), shot.velocity);
         Assert.Contains("sound: bounce", Play.Printed);
-        Play.Run("90");
+        Play.Run("235");
         Assert.True(shot);
         Play.Run("20");
         Assert.False(shot);

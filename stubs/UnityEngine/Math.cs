@@ -77,6 +77,8 @@ namespace UnityEngine
     {
         public const float Infinity = float.PositiveInfinity;
         public static float Abs(float f) => Math.Abs(f);
+        /// <summary>1 for zero and above, -1 below zero.</summary>
+        public static float Sign(float f) => f >= 0 ? 1 : -1;
         public static bool Approximately(float a, float b) => Math.Abs(a - b) < 1e-6f * Math.Max(1f, Math.Max(Math.Abs(a), Math.Abs(b)));
         public static float SmoothStep(float from, float to, float t)
         {
