@@ -290,7 +290,7 @@ public class BubbleBehavior_Script : MonoBehaviour
             }
             // This bubble is skipped here and removed at the end, after the whole list has been
             // walked.
-            if (popBubbleArray[i] != this.gameObject)
+            if (popBubbleArray[i] != null && popBubbleArray[i] != this.gameObject)
             {
                 //if audio is active
                 if (m_PopClip != null)

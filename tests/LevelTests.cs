@@ -218,7 +218,7 @@ public class LevelTests
         Assert.Null(GameObject.Find("(Map)Blue Bubble (2)"));
         Assert.Null(GameObject.Find("(Map)Blue Bubble (3)"));
         Assert.Empty(Shots);
-        Assert.Contains("sound: pop", Play.Printed);
+        Assert.Equal(3, Play.Printed.Count(l => l == "sound: pop"));
         Assert.NotNull(GameObject.Find("(Map)Red Bubble (1)"));
         Play.Run("30");
         Assert.Null(GameObject.Find("(Map)Green Bubble (1)"));
