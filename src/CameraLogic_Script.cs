@@ -119,7 +119,7 @@ public class CameraLogic_Script : MonoBehaviour
                     transform.position = Vector3.SmoothDamp(transform.position, gameObjectPos, ref currentVelocity, cameraTrasitionSpeed);
                 }
             }
-            else if (gameObject.transform.position.x < followingPos.x - cameraSafeOffset - cameraOffsetX)
+            else if (gameObject.transform.position.x < followingPos.x - cameraSafeOffset + cameraOffsetX)
             {
                 if (transform.position.x <= followingPos.x - cameraMovementXLimit - cameraSafeOffset)
                 {
@@ -131,7 +131,7 @@ public class CameraLogic_Script : MonoBehaviour
                 }
                 else
                 {
-                    gameObjectPos.x = followingPos.x - cameraSafeOffset - cameraOffsetX;
+                    gameObjectPos.x = followingPos.x - cameraSafeOffset + cameraOffsetX;
                     currentVelocity.y = 0;
                     currentVelocity.x = (cameraSpeed);
                     transform.position = Vector3.SmoothDamp(transform.position, gameObjectPos, ref currentVelocity, cameraTrasitionSpeed);
@@ -155,7 +155,7 @@ public class CameraLogic_Script : MonoBehaviour
                     transform.position = Vector3.SmoothDamp(transform.position, gameObjectPos, ref currentVelocity, cameraTrasitionSpeed);
                 }
             }
-            else if (gameObject.transform.position.y < followingPos.y - cameraSafeOffset - cameraOffsetY)
+            else if (gameObject.transform.position.y < followingPos.y - cameraSafeOffset + cameraOffsetY)
             {
                 if (transform.position.y <= followingPos.y - cameraMovementYLimit - cameraSafeOffset)
                 {

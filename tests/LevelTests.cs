@@ -186,6 +186,11 @@ public class LevelTests
         Assert.InRange(camera.position.y, player.y + 1.5f, player.y + 4.01f);
         Play.Run("100");
         Assert.InRange(camera.position.y, player.y - 1.01f, player.y + 1.01f);
+        Play.Get<CameraLogic_Script>("Main Camera").cameraOffsetX = 1;
+        camera.position = new Vector3(Play.Body.transform.position.x - 2, camera.position.y, -10);
+        Play.Run("50");
+        player = Play.Body.transform.position;
+        Assert.InRange(camera.position.x, player.x - 0.01f, player.x + 2.01f);
     }
 
     [Fact]
