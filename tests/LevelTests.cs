@@ -54,6 +54,9 @@ public class LevelTests
         Assert.Equal(-Play.Player.max_Velocity, Play.Body.velocity.x, 3);
         Play.Run("1");
         Assert.Equal(-Play.Player.decceleration, Play.Body.velocity.x, 3);
+        Play.Run("20 d", "1 d w", "5 d", "150");
+        Assert.Equal(0, Play.Body.velocity.x, 3);
+        Assert.InRange(Play.Body.transform.position.x, 5, 15);
     }
 
     [Fact]

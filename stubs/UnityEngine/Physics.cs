@@ -65,7 +65,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        const float gravity = -9.81f, touch = 1e-4f;
+        const float gravity = -9.81f, touch = 1e-4f, friction = 0.4f;
         static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
         internal static readonly HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
@@ -149,6 +149,8 @@ namespace UnityEngine
                     }
                     Stop(ra, normal);
                     Stop(rb, normal * -1);
+                    Rub(ra, rb, normal, dt);
+                    Rub(rb, ra, normal * -1, dt);
                 }
             contacts.Clear();
             contacts.UnionWith(now);
@@ -165,6 +167,15 @@ namespace UnityEngine
         {
             if (body == null || body.isKinematic || body.velocity.x * normal.x + body.velocity.y * normal.y >= 0) return;
             if (normal.x != 0) body.velocity.x = 0; else body.velocity.y = 0;
+        }
+
+        /// <summary>A body resting on a surface (the normal points up at it) loses horizontal speed
+        /// relative to that surface, as the contact's friction would, never going past the surface's own.</summary>
+        static void Rub(Rigidbody2D body, Rigidbody2D surface, Vector2 normal, float dt)
+        {
+            if (body == null || body.isKinematic || normal.y <= 0) return;
+            float under = surface != null ? surface.velocity.x : 0, relative = body.velocity.x - under;
+            body.velocity.x = under + Math.Sign(relative) * Math.Max(0, Math.Abs(relative) + friction * gravity * body.gravityScale * dt);
         }
 
         static void Tell(GameObject g, string message, object arg)
