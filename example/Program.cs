@@ -28,8 +28,9 @@ public static class Game
         if (words.Length == 0) return;
         if (int.TryParse(words[0], out int frames))
             for (int i = 0; i < frames && !Host.Quit; i++) Host.Frame(words.Skip(1));
-        else if (words[0] == "mouse" && words.Length == 3)
-            Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
+        else if (words[0] == "mouse" && words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+            && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+            Input.mousePosition = new Vector3(x, y, 0);
         else if (words[0] == "click" && words.Length > 1)
         {
             string name = line.Trim().Substring(5).Trim();

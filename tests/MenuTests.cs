@@ -110,6 +110,14 @@ public class MenuTests
     }
 
     [Fact]
+    public void AMistypedPointerCommandIsAnsweredWithTheUsage()
+    {
+        Play.Start();
+        Play.Run("mouse abc 3");
+        Assert.StartsWith("commands:", Play.Printed.Last());
+    }
+
+    [Fact]
     public void EscapeDoesNotPauseOutsideALevel()
     {
         Play.ToMenu();
