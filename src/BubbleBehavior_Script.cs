@@ -183,7 +183,7 @@ public class BubbleBehavior_Script : MonoBehaviour
                 }
                 //chain: for collision with object that did not bounce and it is not already inheriting pop settings....joins the middle of the chain
                 else if(colObject.gameObject.GetComponent<BubbleBehavior_Script>() && colObject.gameObject.GetComponent<BubbleBehavior_Script>().chainBubble
-                         && !chainBubble && colObject.gameObject.GetComponent<BubbleBehavior_Script>().BubbleCode == BubbleCode && popBubbleArray[0].gameObject
+                         && !chainBubble && colObject.gameObject.GetComponent<BubbleBehavior_Script>().BubbleCode == BubbleCode && (popBubbleArray[0] == null || popBubbleArray[0].gameObject)
                                && colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray[0]!= null)
                 {
                     // This bubble joins an existing chain by appending itself to the head's list,

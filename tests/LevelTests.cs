@@ -221,12 +221,17 @@ public class LevelTests
     {
         Play.Level();
         Play.Shoot(Play.Player.bubble1_Prefab, 3, 4);
-        Play.Run("40");
+        Play.Run("18");
+        // A resting bubble that never headed a list touches the chain and joins it.
+        GameObject.Find("(Map)Blue Bubble (124)").transform.position = new Vector3(3, 5, 0);
+        Play.Run("22");
         Assert.Null(GameObject.Find("(Map)Blue Bubble (1)"));
         Assert.Null(GameObject.Find("(Map)Blue Bubble (2)"));
         Assert.Null(GameObject.Find("(Map)Blue Bubble (3)"));
+        Assert.Null(GameObject.Find("(Map)Blue Bubble (124)"));
         Assert.Empty(Shots);
-        Assert.Equal(3, Play.Printed.Count(l => l == "sound: pop"));
+        Assert.Equal(4, Play.Printed.Count(l => l == "sound: pop"));
+        Assert.DoesNotContain(Play.Printed, l => l.StartsWith("exception"));
         Assert.NotNull(GameObject.Find("(Map)Red Bubble (1)"));
         Play.Run("30");
         Assert.Null(GameObject.Find("(Map)Green Bubble (1)"));
