@@ -198,14 +198,12 @@ public class BubbleBehavior_Script : MonoBehaviour
                             copyTestPopList[i] = this.gameObject;
                             break;
                         }
-                        // These lines sit inside the loop, so they run for each occupied slot
-                        // passed before the empty one or a match.
-                        colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray[0].gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray = copyTestPopList;
-                        popBubbleArray = copyTestPopList;
-                        chainBubble = true;
-                        colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray[0].gameObject.GetComponent<BubbleBehavior_Script>().BubbleComboCount++;
-                        BubbleComboCount = colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray[0].gameObject.GetComponent<BubbleBehavior_Script>().BubbleComboCount;
                     }
+                    colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray[0].gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray = copyTestPopList;
+                    popBubbleArray = copyTestPopList;
+                    chainBubble = true;
+                    colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray[0].gameObject.GetComponent<BubbleBehavior_Script>().BubbleComboCount++;
+                    BubbleComboCount = colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray[0].gameObject.GetComponent<BubbleBehavior_Script>().BubbleComboCount;
                 }
             }
            
