@@ -59,7 +59,7 @@ public class LineRender_Script : MonoBehaviour
             getLineRender.SetPosition(0, this.transform.localPosition);
 
             // Setting the End of the line to be the direction based on the mouse position
-            getLineRender.SetPosition(1, lineEndPos * 20.0f);
+            getLineRender.SetPosition(1, (Vector2)transform.position + mouseDirection * 20.0f);
 
 
 

@@ -170,6 +170,10 @@ public class LevelTests
         Play.Aim(from.x + 4, 3.8f);
         Play.Run("1");
         Assert.Equal(3.4f, line.GetPosition(1).y, 2);
+        Play.Aim(from.x - 1, from.y + 2);
+        Play.Run("1");
+        Assert.Equal(from.x - 20, line.GetPosition(1).x, 2);
+        Assert.Equal(from.y + 40, line.GetPosition(1).y, 2);
     }
 
     [Fact]
