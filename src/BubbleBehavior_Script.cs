@@ -20,7 +20,7 @@ public class BubbleBehavior_Script : MonoBehaviour
     //List wil be erased....unless its used to pop bubbles
     private GameObject[] popBubbleArray = new GameObject[20];
     /// <summary>
-    /// Bubbles this one has touched, filled into the first empty slot; once all 30 are taken,
+    /// Bubbles this one has touched, each once, filled into the first empty slot; once all 30 are taken,
     /// further contacts are not logged.
     /// </summary>
     private GameObject[] collisionChckArray = new GameObject[30];
@@ -91,6 +91,9 @@ public class BubbleBehavior_Script : MonoBehaviour
     {
         for (int i = 0; i < collisionChckArray.Length; i++)
         {
+            // A bubble already logged stops the scan so it is not logged twice.
+            if (collisionChckArray[i] == colObject.gameObject)
+                break;
             // Only bubbles are logged; an empty slot can never equal the collider, so the last
             // test always passes.
             if (collisionChckArray[i] == null && colObject.gameObject.GetComponent<BubbleBehavior_Script>() && collisionChckArray[i] != colObject.gameObject)
@@ -113,6 +116,8 @@ public class BubbleBehavior_Script : MonoBehaviour
             //LOGGING
             for (int i = 0; i < collisionChckArray.Length; i++)
             {
+                if (collisionChckArray[i] == colObject.gameObject)
+                    break;
                 if (collisionChckArray[i] == null && colObject.gameObject.GetComponent<BubbleBehavior_Script>() && collisionChckArray[i] != colObject.gameObject)
                 {
                     //log
