@@ -82,12 +82,12 @@ public class FanBehavior : MonoBehaviour
                 // Apply the pushing force
                 getObject.GetComponent<Rigidbody2D>().velocity += pushUpwards;
 
-                // The blow clip plays only for the player, but it plays on every physics step the
-                // player stays in the trigger.
-                if(getObject.gameObject == player_GameObject.gameObject)
+                // The blow clip plays only for the player, from the fan's own source, and starts
+                // again only once it has ended while the player stays in the trigger.
+                if(getObject.gameObject == player_GameObject.gameObject && !m_AudioSource.isPlaying)
                 {
-                   // The clip is played at the world origin, not at the fan.
-                   AudioSource.PlayClipAtPoint(m_Blow, new Vector3(0, 0), 1.0f);
+                   m_AudioSource.clip = m_Blow;
+                   m_AudioSource.Play();
                 }
                 }
 
