@@ -53,17 +53,16 @@ public class LogoBehavior : MonoBehaviour
     void DisplayLogos()
     {
 
-        // The fade steps are per frame, not per second. At 0.1 a step the alpha reaches 1 after
-        // ten frames, and the rest of the window only overshoots.
+        // Each fade moves the alpha by one unit a second, so it ends within its window.
         if(timeNow >= 3.0f && timeNow <= 7.0f)
         {
-            fadeIn += 0.1f;
+            fadeIn += Time.deltaTime;
             // Color takes 0 to 1 floats, so 255 is clamped to white; only the alpha matters.
             mirerelLogoSprite.color = new Color(255, 255, 255, fadeIn);
         }
         else if(timeNow >= 7.0f && timeNow <= 9.0f)
         {
-            fadeOut -= 0.1f;
+            fadeOut -= Time.deltaTime;
             mirerelLogoSprite.color = new Color(255, 255, 255, fadeOut);
         }
 
@@ -82,14 +81,14 @@ public class LogoBehavior : MonoBehaviour
         else if (timeNow >= 11.0f && timeNow <= 15.0f)
         {
 
-            fadeIn += 0.1f;
+            fadeIn += Time.deltaTime;
             teamLogoSprite.color = new Color(255, 255, 255, fadeIn);
 
             
         }
         else if (timeNow >= 15.0f && timeNow <= 18.0f)
         {
-            fadeOut -= 0.1f;
+            fadeOut -= Time.deltaTime;
             teamLogoSprite.color = new Color(255, 255, 255, fadeOut);
         }
 

@@ -15,14 +15,14 @@ public class MenuTests
     public void SplashFadesTheLogosInTurnThenLoadsTheMainMenu()
     {
         Play.Start();
-        Play.Run("200");
+        Play.Run("210");
         Assert.True(Alpha("Mirerel Logo") >= 1);
         Assert.Equal(0, Alpha("Team Logo"));
         Play.Run("250");
         Assert.True(Alpha("Mirerel Logo") <= 0);
         Play.Run("150");
         Assert.True(Alpha("Team Logo") >= 1);
-        Play.Run("280");
+        Play.Run("270");
         Assert.True(Alpha("Team Logo") <= 0);
         Assert.Equal("Logo", Host.SceneName);
         Play.Run("20");
