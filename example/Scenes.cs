@@ -272,7 +272,7 @@ public static class Scenes
         var jelly = jellyObject.AddComponent<JellyUpBehavior_Script>();
         jelly.addScore = 10;
         jelly.enableRotation = true;
-        jelly.rotationSpeed = 2;
+        jelly.rotationSpeed = 100;
         jelly.m_collectClip = new AudioClip("collect");
 
         var ledgeObject = Make("Timed Ledge", -4, 3);

@@ -91,8 +91,8 @@ public class JellyUpBehavior_Script : MonoBehaviour
     {
         Vector3 checkRota = gameObject.transform.localEulerAngles;
 
-        // Rotation is added per frame, not per second, so the spin speed changes with frame rate.
-        checkRota.z += rotationSpeed;
+        // Rotation speed is in degrees per second.
+        checkRota.z += rotationSpeed * Time.deltaTime;
 
         gameObject.transform.localEulerAngles = checkRota;
 
