@@ -67,8 +67,7 @@ public class BubbleBehavior_Script : MonoBehaviour
     {
         if (!pauseState)              
         {
-            float time = Time.time;
-            if (destruction && time > destructiondelay)    
+            if (destruction && Time.time > destructiondelay)    
                 SelfDestruction();
             SpeedLimit();
             //pop
@@ -78,8 +77,7 @@ public class BubbleBehavior_Script : MonoBehaviour
             //Also removes from array....if it still exist in the array
             if (chckCollision)
             {
-                float timeRemaining = Time.time;
-                if (timeRemaining > timeForChck)
+                if (Time.time > timeForChck)
                 {
                     RemainingChck();
                     chckCollision = false;
@@ -129,7 +127,6 @@ public class BubbleBehavior_Script : MonoBehaviour
             // never links or sticks.
             if (colObject.gameObject.GetComponent<Rigidbody2D>().velocity == Vector2.zero)
             {
-                float time = Time.time;
                 //Only inherit pop settings from a bubble that did not bounce
                 ChangeLayerToTrueBubbles();
 
@@ -193,19 +190,19 @@ public class BubbleBehavior_Script : MonoBehaviour
                 {
                     // This bubble joins an existing chain by appending itself to the head's list,
                     // taken from the neighbour's slot 0.
-                    GameObject[] copyTestPopList = colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray[0].GetComponent<BubbleBehavior_Script>().popBubbleArray;
-                    for (int i = 0; i < copyTestPopList.Length; i++)
+                    GameObject[] headPopList = colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray[0].GetComponent<BubbleBehavior_Script>().popBubbleArray;
+                    for (int i = 0; i < headPopList.Length; i++)
                     {
-                        if (copyTestPopList[i] == this.gameObject)
+                        if (headPopList[i] == this.gameObject)
                             break;
-                        if (copyTestPopList[i] == null)
+                        if (headPopList[i] == null)
                         {
-                            copyTestPopList[i] = this.gameObject;
+                            headPopList[i] = this.gameObject;
                             break;
                         }
                     }
-                    colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray[0].gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray = copyTestPopList;
-                    popBubbleArray = copyTestPopList;
+                    colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray[0].gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray = headPopList;
+                    popBubbleArray = headPopList;
                     chainBubble = true;
                     colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray[0].gameObject.GetComponent<BubbleBehavior_Script>().BubbleComboCount++;
                     BubbleComboCount = colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray[0].gameObject.GetComponent<BubbleBehavior_Script>().BubbleComboCount;
@@ -224,22 +221,22 @@ public class BubbleBehavior_Script : MonoBehaviour
             colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray = new GameObject[20];
             if (popBubbleArray[0])
             {
-                GameObject[] copyTestPopList = popBubbleArray[0].GetComponent<BubbleBehavior_Script>().popBubbleArray;
-                for (int i = 0; i < copyTestPopList.Length; i++)
+                GameObject[] headPopList = popBubbleArray[0].GetComponent<BubbleBehavior_Script>().popBubbleArray;
+                for (int i = 0; i < headPopList.Length; i++)
                 {
-                    if (copyTestPopList[i] == colObject.gameObject)
+                    if (headPopList[i] == colObject.gameObject)
                         break;
-                    // The empty-slot test reads this bubble's own array, not copyTestPopList; the
+                    // The empty-slot test reads this bubble's own array, not headPopList; the
                     // two are usually the same array since chain members share it.
                     if (popBubbleArray[i] == null)
                     {
-                        copyTestPopList[i] = colObject.gameObject;
+                        headPopList[i] = colObject.gameObject;
                         break;
                     }
                 }
-                popBubbleArray[0].GetComponent<BubbleBehavior_Script>().popBubbleArray = copyTestPopList;
-                popBubbleArray = copyTestPopList;                
-                colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray = copyTestPopList;
+                popBubbleArray[0].GetComponent<BubbleBehavior_Script>().popBubbleArray = headPopList;
+                popBubbleArray = headPopList;                
+                colObject.gameObject.GetComponent<BubbleBehavior_Script>().popBubbleArray = headPopList;
                 // Every member gets the head's combo count, so any of them can reach the pop
                 // threshold.
                 popBubbleArray[0].GetComponent<BubbleBehavior_Script>().BubbleComboCount++;
@@ -274,9 +271,8 @@ public class BubbleBehavior_Script : MonoBehaviour
                     if (popBubbleArray[i].gameObject.GetComponent<BubbleBehavior_Script>().collisionChckArray[j] != null
                         && popBubbleArray[i].gameObject.GetComponent<BubbleBehavior_Script>().collisionChckArray[j].gameObject.GetComponent<BubbleBehavior_Script>())
                     {
-                        float time = Time.time;
                         popBubbleArray[i].gameObject.GetComponent<BubbleBehavior_Script>().collisionChckArray[j].
-                            gameObject.GetComponent<BubbleBehavior_Script>().timeForChck = time + .35f;
+                            gameObject.GetComponent<BubbleBehavior_Script>().timeForChck = Time.time + .35f;
                         popBubbleArray[i].gameObject.GetComponent<BubbleBehavior_Script>().collisionChckArray[j].
                             gameObject.GetComponent<BubbleBehavior_Script>().chckCollision = true;
                         GameObject getArrObject = popBubbleArray[i].gameObject.GetComponent<BubbleBehavior_Script>().collisionChckArray[j].gameObject;
@@ -400,7 +396,7 @@ public class BubbleBehavior_Script : MonoBehaviour
             var contact = ColObject.contacts[0];
             Vector2 getNormal = contact.normal;
             Vector2 newDirection = Vector2.Reflect(rigidbody2D.velocity, getNormal);
-            if (this.gameObject.GetComponent<BubbleBehavior_Script>().IsPlayerShot)
+            if (IsPlayerShot)
             {
                 ReflectBubble(newDirection);
             }
@@ -411,12 +407,12 @@ public class BubbleBehavior_Script : MonoBehaviour
     {
         Vector2 getVelocity = rigidbody2D.velocity;
         getDirectionVect.Normalize();
-        Vector2 directionMank;
+        Vector2 reflectedVelocity;
         // Each axis keeps its current speed magnitude and takes only its sign from the reflected
         // direction.
-        directionMank.x = Mathf.Sign(getDirectionVect.x) * Mathf.Abs(getVelocity.x) ;
-        directionMank.y = Mathf.Sign(getDirectionVect.y) * Mathf.Abs(getVelocity.y) ;
-        rigidbody2D.velocity = directionMank;
+        reflectedVelocity.x = Mathf.Sign(getDirectionVect.x) * Mathf.Abs(getVelocity.x) ;
+        reflectedVelocity.y = Mathf.Sign(getDirectionVect.y) * Mathf.Abs(getVelocity.y) ;
+        rigidbody2D.velocity = reflectedVelocity;
         if (this.gameObject.GetComponent<AudioSource>())
         {
             //if audio is active
