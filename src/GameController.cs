@@ -212,11 +212,11 @@ public class GameController : MonoBehaviour
             int checkCurrentLevelTiers;
 
             // Getting score text
-            GameObject getScoreTextdd = GameObject.Find("GetScoreText");
+            GameObject getScoreText = GameObject.Find("GetScoreText");
             // Updating the score
-            getScoreTextdd.gameObject.GetComponent<Text>().text = getDataVariables.GetComponent<DateStorage_Script>().score.ToString();
+            getScoreText.gameObject.GetComponent<Text>().text = getDataVariables.GetComponent<DateStorage_Script>().score.ToString();
 
-            // Getting level for local var checkIngOfLvl
+            // Getting level for local var checkCurrentLevelTiers
             if (getDataVariables.GetComponent<DateStorage_Script>().currentLevel == "TestingTutorialPlatform")
             {
                 checkCurrentLevelTiers = 0;
@@ -278,11 +278,11 @@ public class GameController : MonoBehaviour
                 buttonLS.gameObject.GetComponent<Button>().interactable = true;
             }
 
-            GameObject getMainMenu = GameObject.Find("Canvas - Level selection");
+            GameObject getLevelSelectionMenu = GameObject.Find("Canvas - Level selection");
 
             // The level selection canvas is shown by moving it to the centre and hidden by moving
             // it 2000 units up.
-            getMainMenu.gameObject.GetComponent<RectTransform>().localPosition = Vector2.zero;
+            getLevelSelectionMenu.gameObject.GetComponent<RectTransform>().localPosition = Vector2.zero;
 
             // Preserve the current button
             GameObject currentButtonSelection = GameObject.Find("Button -tutorial");
@@ -304,12 +304,12 @@ public class GameController : MonoBehaviour
                 buttonLS.gameObject.GetComponent<Button>().interactable = false;
             }
 
-            GameObject getMainMenu = GameObject.Find("Canvas - Level selection");
+            GameObject getLevelSelectionMenu = GameObject.Find("Canvas - Level selection");
 
-            Vector2 moveMainMenu = Vector2.zero;
-            moveMainMenu.y = 2000.0f;
+            Vector2 moveLevelSelectionMenu = Vector2.zero;
+            moveLevelSelectionMenu.y = 2000.0f;
 
-            getMainMenu.gameObject.GetComponent < RectTransform >().localPosition = moveMainMenu;
+            getLevelSelectionMenu.gameObject.GetComponent<RectTransform>().localPosition = moveLevelSelectionMenu;
 
             // Preserve the current button
             EventSystem.current.SetSelectedGameObject(getAllMMButtons[0]);
