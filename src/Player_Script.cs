@@ -24,7 +24,7 @@ public class Player_Script : MonoBehaviour {
     public int numOfBubblesused;
     // Raycast Variables
     private Vector3 LeftJumpRay;
-    private Vector3 RightJupRay;
+    private Vector3 RightJumpRay;
     private Vector3 midJumpray;
     public RaycastHit2D groundedLeftChck;
     public RaycastHit2D groundedRightChck;
@@ -116,17 +116,17 @@ public class Player_Script : MonoBehaviour {
             targetLocation.z = 0;
             // Direction points from the player's centre to the cursor on the z = 0 plane; its
             // length is discarded by the normalize below.
-            Vector2 direction = (Vector2)(targetLocation - transform.position);
+            Vector2 direction = targetLocation - transform.position;
 
 
 
             Vector3 bubblePosition = transform.position;
             // The bubble spawns 0.2 units above the player's centre.
             bubblePosition.y += 0.2f;
-            GameObject droppedBlock = (GameObject)Instantiate(bubbleSlotArray[0].gameObject, bubblePosition, Quaternion.identity);
+            GameObject shotBubble = (GameObject)Instantiate(bubbleSlotArray[0].gameObject, bubblePosition, Quaternion.identity);
             // Multiplying by BubbleSpeed before normalizing has no effect on direction, so launch
             // speed always equals BubbleSpeed whatever the cursor distance.
-            droppedBlock.GetComponent<Rigidbody2D>().velocity = (direction * droppedBlock.GetComponent<BubbleBehavior_Script>().BubbleSpeed).normalized * droppedBlock.GetComponent<BubbleBehavior_Script>().BubbleSpeed;
+            shotBubble.GetComponent<Rigidbody2D>().velocity = (direction * shotBubble.GetComponent<BubbleBehavior_Script>().BubbleSpeed).normalized * shotBubble.GetComponent<BubbleBehavior_Script>().BubbleSpeed;
 
 
             // The lookup repeats on every shot, so the count goes to whichever Data_Variables
@@ -205,8 +205,6 @@ public class Player_Script : MonoBehaviour {
 
     // For player movement
     void PlayerMovement(){
-
-        Vector2 playervelocity = gameObject.GetComponent<Rigidbody2D>().velocity;
 
         // "d" takes priority when both direction keys are held.
         if (Input.GetKey("d")){
@@ -301,25 +299,25 @@ public class Player_Script : MonoBehaviour {
     // For jumping and raycast detection for the player
     void ChckJumping(){
 
-        Vector3 playerpisition = transform.position;
+        Vector3 playerPosition = transform.position;
 
-        LeftJumpRay = playerpisition;
-        midJumpray = playerpisition;
-        RightJupRay = playerpisition;
+        LeftJumpRay = playerPosition;
+        midJumpray = playerPosition;
+        RightJumpRay = playerPosition;
 
         // Rays start 0.1 below the collider's bottom and reach 0.2 down, detecting ground 0.1 to
         // 0.3 below the feet.
         LeftJumpRay.y = (GetComponent<Collider2D>().bounds.min.y - 0.1f);
         LeftJumpRay.x = (GetComponent<Collider2D>().bounds.min.x);
 
-        RightJupRay.y = (GetComponent<Collider2D>().bounds.min.y - 0.1f);
-        RightJupRay.x = (GetComponent<Collider2D>().bounds.max.x);
+        RightJumpRay.y = (GetComponent<Collider2D>().bounds.min.y - 0.1f);
+        RightJumpRay.x = (GetComponent<Collider2D>().bounds.max.x);
 
         midJumpray.x = (transform.position.x);
         midJumpray.y = (GetComponent<Collider2D>().bounds.min.y - 0.1f);
 
         groundedMidChck = Physics2D.Raycast(midJumpray, Vector3.down, 0.2f,AllCollidableLayerMask);
         groundedLeftChck = Physics2D.Raycast(LeftJumpRay, Vector3.down, 0.2f,AllCollidableLayerMask);
-        groundedRightChck = Physics2D.Raycast(RightJupRay, Vector3.down, 0.2f, AllCollidableLayerMask);
+        groundedRightChck = Physics2D.Raycast(RightJumpRay, Vector3.down, 0.2f, AllCollidableLayerMask);
     }
 }
