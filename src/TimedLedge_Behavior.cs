@@ -20,7 +20,7 @@ public class TimedLedge_Behavior : MonoBehaviour {
     public Sprite GreenLight;
 
 
-    private string tagOfTriggerObject;
+    private string codeOfTriggerObject;
     private bool isCorrectBubble;
 
 
@@ -49,7 +49,7 @@ public class TimedLedge_Behavior : MonoBehaviour {
             gameObject.GetComponent<SpriteRenderer>().sprite = whiteLight;
         }
 
-        tagOfTriggerObject = triggerObject.GetComponent<BubbleBehavior_Script>().BubbleCode;
+        codeOfTriggerObject = triggerObject.GetComponent<BubbleBehavior_Script>().BubbleCode;
         // After startTime seconds, the ledge toggles every time seconds.
         InvokeRepeating("SwitchStatus", startTime, time);
     
@@ -113,23 +113,23 @@ public class TimedLedge_Behavior : MonoBehaviour {
 
     }
 
-    void FreezeSolidObject(GameObject getGameOject)
+    void FreezeSolidObject(GameObject getGameObject)
     {
-        getGameOject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
+        getGameObject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
     }
 
-    void OnCollisionEnter2D(Collision2D colOject)
+    void OnCollisionEnter2D(Collision2D colObject)
     {
         // Only a bubble whose code matches the trigger object counts, and only while this ledge's
         // collider is solid rather than a trigger.
-        if ( colOject.gameObject.GetComponent<BubbleBehavior_Script>() && tagOfTriggerObject == colOject.gameObject.GetComponent<BubbleBehavior_Script>().BubbleCode && !gameObject.GetComponent<Collider2D>().isTrigger)
+        if ( colObject.gameObject.GetComponent<BubbleBehavior_Script>() && codeOfTriggerObject == colObject.gameObject.GetComponent<BubbleBehavior_Script>().BubbleCode && !gameObject.GetComponent<Collider2D>().isTrigger)
         {
             gameObject.GetComponent<SpriteRenderer>().sprite = whiteLight;
             isCorrectBubble = true;
             // Each matching hit schedules its own restore, so an earlier hit can end the hold
             // before a later one's time is up.
             Invoke("CountdownTillSwitchBack", extendedTime);
-            Destroy(colOject.gameObject);
+            Destroy(colObject.gameObject);
         }
 
     }
