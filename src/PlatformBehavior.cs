@@ -29,7 +29,7 @@ public class PlatformBehavior : MonoBehaviour
     public float Down_Limit;
     public float West_Limit;
     public float east_Limit;
-    private Rigidbody2D rigibody2D;
+    private Rigidbody2D rigidbody2D;
 
 
     // Pause related
@@ -40,7 +40,7 @@ public class PlatformBehavior : MonoBehaviour
     void Start()
     {
         new_Velocity = Vector3.zero;
-        rigibody2D = gameObject.GetComponent<Rigidbody2D>();
+        rigidbody2D = gameObject.GetComponent<Rigidbody2D>();
 
         // For horizontal movement
         if(Horizontal_Movement == true)
@@ -56,7 +56,7 @@ public class PlatformBehavior : MonoBehaviour
         }
 
 
-        rigibody2D.velocity = new_Velocity;
+        rigidbody2D.velocity = new_Velocity;
 
 
     }
@@ -68,7 +68,7 @@ public class PlatformBehavior : MonoBehaviour
 
         // Velocity is set again every frame, overriding collisions. The pause flag is not checked;
         // the platform stops only because physics stops at time scale 0.
-        rigibody2D.velocity = new_Velocity;
+        rigidbody2D.velocity = new_Velocity;
     }
 
     public void PauseObject()
@@ -97,14 +97,14 @@ public class PlatformBehavior : MonoBehaviour
                 // The sign is set to point inward rather than flipped, so a platform past a limit
                 // cannot get stuck reversing every frame.
                 new_Velocity.x = speedX;
-                rigibody2D.velocity = new_Velocity;
+                rigidbody2D.velocity = new_Velocity;
             }
 
             // If platform is traveling above the higest limit
             else if(this.GetComponent<Collider2D>().bounds.max.x > east_Limit)
             {
                 new_Velocity.x = speedX * -1;
-                rigibody2D.velocity = new_Velocity;
+                rigidbody2D.velocity = new_Velocity;
             }
 
         }
@@ -117,12 +117,12 @@ public class PlatformBehavior : MonoBehaviour
             if (this.GetComponent<Collider2D>().bounds.min.y < Down_Limit)
             {
                 new_Velocity.y = speedY;
-                rigibody2D.velocity = new_Velocity;
+                rigidbody2D.velocity = new_Velocity;
             }
             else if(this.GetComponent<Collider2D>().bounds.max.y > Up_Limit)
             {
                 new_Velocity.y = speedY * -1;
-                rigibody2D.velocity = new_Velocity;
+                rigidbody2D.velocity = new_Velocity;
 
             }
         }
