@@ -25,20 +25,20 @@ public class AnimationController_Universial : MonoBehaviour
         rigidVelocity = getrigidbody2D.velocity;
         // The flipped scale is computed up front but applied only when the movement direction
         // disagrees with facingRight.
-        Vector3 flipSpirit = transform.localScale;
-        flipSpirit.x *= -1;
+        Vector3 flippedScale = transform.localScale;
+        flippedScale.x *= -1;
 
         // Zero horizontal velocity keeps the current facing, so standing still never flips the
         // sprite.
         if (rigidVelocity.x > 0 && !facingRight)
         {
             facingRight = true;
-            transform.localScale = flipSpirit;
+            transform.localScale = flippedScale;
         }
         else if (rigidVelocity.x < 0 && facingRight)
         {
             facingRight = false;
-            transform.localScale = flipSpirit;
+            transform.localScale = flippedScale;
         }
     }
     void AnimationController()
