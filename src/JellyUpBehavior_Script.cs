@@ -23,7 +23,7 @@ public class JellyUpBehavior_Script : MonoBehaviour
     private GameObject getData_Variables;
     private GameObject getPlayer;
 
-    private float crtdergree;
+    private float currentDegree;
 
     // Pause elements
     [HideInInspector] public bool pauseState;
@@ -71,7 +71,7 @@ public class JellyUpBehavior_Script : MonoBehaviour
         if(pauseState == false && colObject.gameObject == getPlayer.gameObject)
         {
             // Play the collect audio
-            AudioSource.PlayClipAtPoint(m_collectClip, new Vector3(0, 0, 0), 1.0f);
+            AudioSource.PlayClipAtPoint(m_collectClip, Vector3.zero, 1.0f);
 
             // Update score
             getData_Variables= GameObject.Find("Data_Variables");
