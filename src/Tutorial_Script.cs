@@ -14,7 +14,7 @@ public class Tutorial_Script : MonoBehaviour {
     private GameObject findPlayer;
 
     private bool hasBeenEnabled;
-    private GameObject CrtTutorial;
+    private GameObject spawnedTutorial;
 
     void Start()
     {
@@ -32,7 +32,7 @@ public class Tutorial_Script : MonoBehaviour {
             // t runs 0 to 1 over duration seconds; SmoothStep clamps it, so alpha stays at 1
             // afterwards.
             float t = (Time.time - startTime) / duration;
-            CrtTutorial.gameObject.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, Mathf.SmoothStep(0.0f, 1.0f, t));
+            spawnedTutorial.gameObject.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, Mathf.SmoothStep(0.0f, 1.0f, t));
         }
     }
     void OnTriggerEnter2D(Collider2D colObject)
@@ -42,9 +42,9 @@ public class Tutorial_Script : MonoBehaviour {
         if (colObject.gameObject == findPlayer.gameObject && hasBeenEnabled == false)
         {
             hasBeenEnabled = true;
-            CrtTutorial = (GameObject)Instantiate(tutorialSlot, spawnPoint, Quaternion.identity);
-            CrtTutorial.gameObject.GetComponent<SpriteRenderer>().sprite = tutorialSprite;
-            CrtTutorial.gameObject.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
+            spawnedTutorial = (GameObject)Instantiate(tutorialSlot, spawnPoint, Quaternion.identity);
+            spawnedTutorial.gameObject.GetComponent<SpriteRenderer>().sprite = tutorialSprite;
+            spawnedTutorial.gameObject.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
 
             // The trigger is removed 2 seconds after the fade finishes; the spawned hint object
             // stays.
