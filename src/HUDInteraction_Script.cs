@@ -101,7 +101,6 @@ public class HUDInteraction_Script : MonoBehaviour
         slot3.gameObject.GetComponent<Image>().sprite = getBubbleArray[2].GetComponent<SpriteRenderer>().sprite;
         slot4.gameObject.GetComponent<Image>().sprite = getBubbleArray[3].GetComponent<SpriteRenderer>().sprite;
         slot5.gameObject.GetComponent<Image>().sprite = getBubbleArray[4].GetComponent<SpriteRenderer>().sprite;
-        slot5.gameObject.GetComponent<Image>().sprite = getBubbleArray[4].GetComponent<SpriteRenderer>().sprite;
 
         // Saved bubble
         if(playerSlot.GetComponent<Player_Script>().savedBubble != null)
