@@ -49,9 +49,6 @@ public class LineRender_Script : MonoBehaviour
         // Raycast from the player to mouse position for start label
         ChckCollision = Physics2D.Raycast(transform.position, mouseDirection, Mathf.Infinity, AllCollidableLayerMask);
 
-        // Setting the length of each points
-        float dotSpacing = 0.0f;
-
         // If no collision found
         if (ChckCollision == false)
         {
