@@ -47,7 +47,7 @@ public class DeathPit_Behaviour : MonoBehaviour
         getDataVariables = GameObject.Find("Data_Variables");
         // The scene name is stored before loading the game-over scene so that scene can know which
         // level ended.
-        getDataVariables.GetComponent<DateStorage_Script>().currentLevel = SceneManager.GetActiveScene().name.ToString();
+        getDataVariables.GetComponent<DateStorage_Script>().currentLevel = SceneManager.GetActiveScene().name;
         SceneManager.LoadScene("GameOver_Screen");
     }
 }

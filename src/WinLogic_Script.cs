@@ -24,7 +24,7 @@ public class WinLogic_Script : MonoBehaviour {
             // The current scene name is stored before loading so the win screen can read which
             // level was completed.
             getDataVariables = GameObject.Find("Data_Variables");
-            getDataVariables.GetComponent<DateStorage_Script>().currentLevel = SceneManager.GetActiveScene().name.ToString();
+            getDataVariables.GetComponent<DateStorage_Script>().currentLevel = SceneManager.GetActiveScene().name;
             SceneManager.LoadScene("Win_Screen");
         }
     }
